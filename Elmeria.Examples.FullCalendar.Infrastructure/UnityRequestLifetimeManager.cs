@@ -21,8 +21,7 @@ namespace Elmeria.Examples.FullCalendar.Infrastructure
 
         public override object GetValue()
         {
-            var persistencyObject = CallContext.GetData(Key);
-            return persistencyObject;
+            return CallContext.GetData(Key);
         }
 
         public override void SetValue(object newValue)
