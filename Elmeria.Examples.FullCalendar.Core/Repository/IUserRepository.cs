@@ -3,10 +3,7 @@ namespace Elmeria.Examples.FullCalendar.Core.Repository {
         void Delete(User user);
         void DeleteUserByUserName(string userName);
         User GetUserByEmail(string email);
-        /// <summary>
-        /// The parameter is named providerHash but is matched against User.LiveIdHash.
-        /// </summary>
-        User GetUserByLiveIdHash(string providerHash);
+        User GetUserByLiveIdHash(string liveIdHash);
         User GetUserByUserName(string userName);
         void Save(User user);
     }
